@@ -86,6 +86,7 @@ public class EarthController : MonoBehaviour
     //Shield
     void ShieldDown()
     {
+        Shield.SetActive(false);
     }
 
     void ShieldUp()
@@ -96,6 +97,7 @@ public class EarthController : MonoBehaviour
             ShieldDown();
         else
         {
+            Shield.SetActive(true);
             EarthManager.Instance.DepleteShield(Time.deltaTime);
         }
     }
