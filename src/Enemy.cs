@@ -19,7 +19,8 @@ public class Enemy : MonoBehaviour, IHitable
     public void Hit(int damage)
     {
         _currentHP -= damage;
-        if (_currentHP <= 0 )
+        // Only the hit that takes the HP to zero kills; later hits before the destroy do not.
+        if (_currentHP <= 0 && _currentHP + damage > 0)
         {
             IsDestroyed();
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Level
 {
     /// <summary>
-    /// Index of the last wave handed out; GetNextWave increments before reading.
+    /// Index of the next wave to hand out; GetNextWave reads it, then increments.
     /// </summary>
     public static int _currentWave;
 
@@ -22,9 +22,7 @@ public class Level
         }
         // Asking past the last entry throws ArgumentOutOfRangeException; LevelManager stops at the
         // final wave.
-        _currentWave++;
-
-        return _allWaves[_currentWave];
+        return _allWaves[_currentWave++];
     }
 
     private static void SetupWaves()

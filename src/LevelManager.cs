@@ -16,7 +16,7 @@ public class LevelManager : MonoBehaviour
     {
         // The wave counter is static and outlives scene reloads, so it is reset before the first
         // GetNextWave call.
-        Level._currentWave = -1;
+        Level._currentWave = 0;
         _currentWave = Level.GetNextWave();
         ManageSpawn();
     }

@@ -145,7 +145,7 @@ public class GameTests
         Assert.Equal(3, Enemies(p => p.y < -5));
         Assert.Equal(2, Enemies(p => p.x < -9));
 
-        Level._currentWave = 7;
+        Level._currentWave = 8;
         Engine.Run(5.2f);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<Enemy>(), e => e.MaxHP == 50 && e.transform.position.y > 5);
         Assert.True(AudioManager.Instance.Boss.volume > 0);
@@ -281,7 +281,7 @@ public class GameTests
     [Fact]
     public void LevelHandsOutItsWavesInOrderAndThrowsPastTheEnd()
     {
-        Level._currentWave = -1;
+        Level._currentWave = 0;
         var waves = Enumerable.Range(0, 9).Select(i => Level.GetNextWave()).ToList();
         Assert.Equal(new[] { 5f, 5, 10, 8, 15, 10, 10, 18, -1 }, waves.Select(w => w.TimeTillNextWave));
         Assert.Equal(new[] { 1, 1, 1, 2, 2, 3, 3, 3, 3 }, waves.Select(w => w.WaveNr));
