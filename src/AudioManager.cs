@@ -6,7 +6,7 @@ public class AudioManager : MonoBehaviour
 
     public AudioSource Layer1, Layer2, Layer3, Boss;
 
-    private AudioSource _currentSoße;
+    private AudioSource _currentSource;
     private int _stage = 1;
 
     private void Awake()
@@ -23,23 +23,23 @@ public class AudioManager : MonoBehaviour
     private void Start()
     {
         ResetAll();
-        _currentSoße = Layer1;
+        _currentSource = Layer1;
     }
 
     private void Update()
     {
-        IncreaseIntesity(Time.deltaTime);
+        IncreaseIntensity(Time.deltaTime);
     }
 
     /// <summary>
     /// Raises the current layer by one volume unit per second of frame time until it passes 1, so a
     /// newly chosen layer fades in over about a second.
     /// </summary>
-    private void IncreaseIntesity(float value)
+    private void IncreaseIntensity(float value)
     {
-        if (_currentSoße.volume <= 1)
+        if (_currentSource.volume <= 1)
         {
-            _currentSoße.volume += value;
+            _currentSource.volume += value;
         }
     }
 
@@ -67,19 +67,19 @@ public class AudioManager : MonoBehaviour
 
     }
 
-    public void SetStageStage(int stage)
+    public void SetStage(int stage)
     {
         // Only 2, 3 and 4 switch the layer that fades in; other values leave it unchanged.
         switch (stage)
         {
             case 2:
-                _currentSoße = Layer2;
+                _currentSource = Layer2;
                 break;
             case 3:
-                _currentSoße = Layer3;
+                _currentSource = Layer3;
                 break;
             case 4:
-                _currentSoße = Boss;
+                _currentSource = Boss;
                 break;
         }
         _stage++;

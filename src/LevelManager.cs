@@ -37,13 +37,13 @@ public class LevelManager : MonoBehaviour
             ManageSpawn();
             _timeTillLastWave = 0;
             // The music stage follows the wave number.
-            AudioManager.Instance.SetStageStage(_currentWave.WaveNr);
+            AudioManager.Instance.SetStage(_currentWave.WaveNr);
             // The final wave also brings the boss at the top zone and boss music, then this
             // component removes itself, ending wave progression.
             if (_currentWave.IsFinalWave)
             {
                 SpawnManager.Instance.SpawnBoss(SpawnZoneTop.GetRandomCoordinate());
-                AudioManager.Instance.SetStageStage(4);
+                AudioManager.Instance.SetStage(4);
                 Destroy(this);
             }
         }

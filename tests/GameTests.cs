@@ -164,7 +164,7 @@ public class GameTests
         Engine.Run(0.3f);
         Assert.Equal(0.8f + Time.deltaTime, music.Layer1.volume, 3);
 
-        music.SetStageStage(2);
+        music.SetStage(2);
         Engine.Run(0.5f);
         Assert.Equal(0.5f, music.Layer2.volume, 3);
         Assert.Equal(0, music.Layer3.volume);
