@@ -8,7 +8,7 @@ public class LevelManager : MonoBehaviour
     public SpawnZone SpawnZoneLeft;
     
     private Wave _currentWave;
-    private float _timeTillLastWave;
+    private float _timeSinceLastWave;
 
 
     // Start is called before the first frame update
@@ -31,11 +31,11 @@ public class LevelManager : MonoBehaviour
 
         // The timer restarts at each wave; the next wave spawns once it exceeds the current wave's
         // delay.
-        if (_timeTillLastWave > _currentWave.TimeTillNextWave)
+        if (_timeSinceLastWave > _currentWave.TimeTillNextWave)
         {
             _currentWave = Level.GetNextWave();
             ManageSpawn();
-            _timeTillLastWave = 0;
+            _timeSinceLastWave = 0;
             // The music stage follows the wave number.
             AudioManager.Instance.SetStage(_currentWave.WaveNr);
             // The final wave also brings the boss at the top zone and boss music, then this
@@ -50,7 +50,7 @@ public class LevelManager : MonoBehaviour
         else
         {
 
-            _timeTillLastWave += Time.deltaTime;
+            _timeSinceLastWave += Time.deltaTime;
         }
 
     }
