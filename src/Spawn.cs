@@ -12,10 +12,10 @@ public class Spawn
     /// <summary>
     /// Arguments map in order to WeakEnemy, MediumEnemy and StrongEnemy.
     /// </summary>
-    public Spawn(int weak, int strong, int boss)
+    public Spawn(int weak, int medium, int strong)
     {
         WeakEnemy = weak;
-        MediumEnemy = strong;
-        StrongEnemy = boss;
+        MediumEnemy = medium;
+        StrongEnemy = strong;
     }
 }
