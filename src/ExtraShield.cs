@@ -19,8 +19,8 @@ public class ExtraShield : MonoBehaviour, IHitable
         // Impulse toward the world origin; if spawned exactly at the origin the magnitude is zero
         // and the division yields NaN.
         var directionVector = Vector3.zero - transform.position;
-        var direction = directionVector.magnitude;
-        var normalizedDirection = directionVector / direction;
+        var distance = directionVector.magnitude;
+        var normalizedDirection = directionVector / distance;
         this.GetComponent<Rigidbody2D>().AddForce(normalizedDirection * 10);
     }
 

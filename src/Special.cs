@@ -24,8 +24,8 @@ public class Special : MonoBehaviour, IHitable
         Destroy(this.gameObject, TimeAlive);
 
         var directionVector = Vector3.zero - transform.position;
-        var direction = directionVector.magnitude;
-        var normalizedDirection = directionVector / direction;
+        var distance = directionVector.magnitude;
+        var normalizedDirection = directionVector / distance;
         this.GetComponent<Rigidbody2D>().AddForce(normalizedDirection * 10);
     }
 
