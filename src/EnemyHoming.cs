@@ -12,7 +12,7 @@ public class EnemyHoming : MonoBehaviour
         transform.rotation = Quaternion.LookRotation(transform.forward, -transform.position);
 
         //vettore contenente la direzione del player
-        Vector3 direction = new Vector3(0,0,0) - transform.position;
+        Vector3 direction = Vector3.zero - transform.position;
 
         //prendo il rigidbody
         rb = GetComponent<Rigidbody2D>();

@@ -20,7 +20,7 @@ public class ExplosionPoolController : MonoBehaviour {
 		explosionPool = new List<GameObject> ();
 		// Preallocates amountToPool inactive objects.
 		for(int i = 0; i < amountToPool; i++) {
-			GameObject obj = (GameObject)Instantiate (explosionObject);
+			GameObject obj = Instantiate (explosionObject);
 			obj.SetActive (false);
 			explosionPool.Add(obj);
 		}      
@@ -46,7 +46,7 @@ public class ExplosionPoolController : MonoBehaviour {
 
 	public void IncreasePool(int amount){
 		for(int i=0;i<amount;i++){
-			GameObject obj = (GameObject)Instantiate (explosionObject);
+			GameObject obj = Instantiate (explosionObject);
 			obj.SetActive (false);
 			explosionPool.Add(obj);
 		}

@@ -28,7 +28,7 @@ public class GunController : MonoBehaviour
         FireBullet(transform.rotation);
     }
 
-    public void FireBullet(Quaternion direction)
+    public void FireBullet(Quaternion rotation)
     {
         GameObject bullet = PlayerBulletPool.SharedInstance.GetPooledObject(bulletType);
         // The pool can return null; then there is no shot and no sound.
@@ -37,7 +37,6 @@ public class GunController : MonoBehaviour
             bullet.SetActive(true);
             bullet.transform.position = this.transform.position;
 
-            Quaternion rotation = direction;
             // Speed is 10 units per second times bulletVelocity along the gun's up axis, whatever
             // rotation is passed in.
             Vector3 movedirection = transform.up * 10f;
